@@ -23,7 +23,7 @@ public class CameraController : MonoBehaviour
 
     /// <summary>
     /// Runs after every Update, so the camera uses the player's position for this frame. The camera
-    /// sits at the player position plus Offset.
+    /// moves to the player position plus Offset, smoothed by Smoothspeed.
     /// </summary>
     void LateUpdate()
     {
@@ -32,7 +32,7 @@ public class CameraController : MonoBehaviour
 
         Vector3 position = Vector3.SmoothDamp(transform.position, target, ref velocity, Smoothspeed * Time.deltaTime);
 
-        transform.position = target;
+        transform.position = position;
 
     }
 

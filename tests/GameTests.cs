@@ -84,7 +84,10 @@ public class GameTests
     {
         Game();
         Walk(1, -1, 7);
-        Assert.Equal(At(Play.player) + Play.view.Offset, At(Play.view));
+        Assert.True(Vector3.Distance(At(Play.player) + Play.view.Offset, At(Play.view)) < 1e-4f);
+        Play.view.Smoothspeed = 25; // half a second of smoothing: the camera trails the player
+        Walk(1, 0, 10);
+        Assert.True(At(Play.view).x < At(Play.player).x - 0.2f);
     }
 
     [Fact]
