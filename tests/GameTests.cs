@@ -35,7 +35,7 @@ public class GameTests
     static bool Shown(string state) => Play.player.GetComponent<Animator>().GetBool(state);
 
     [Fact]
-    public void J1_each_physics_step_drains_the_timer_and_fills_the_health_bar()
+    public void Each_physics_step_drains_the_timer_and_fills_the_health_bar()
     {
         Game();
         var (time, life) = (Play.game.tempotempo, Play.game.tempovida);
@@ -47,7 +47,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J2_pause_stops_the_bars_and_the_enemies_until_unpause()
+    public void Pause_stops_the_bars_and_the_enemies_until_unpause()
     {
         Game();
         Put(new Vector3(0, -6, 0)); // within the chaser's Radius
@@ -63,7 +63,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J3_the_axes_move_flip_and_animate_the_player()
+    public void The_axes_move_flip_and_animate_the_player()
     {
         Game();
         Walk(-1, 0, 10);
@@ -80,7 +80,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J4_the_camera_stands_at_the_player_plus_offset()
+    public void The_camera_follows_the_player_plus_offset_smoothed_by_Smoothspeed()
     {
         Game();
         Walk(1, -1, 7);
@@ -91,7 +91,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J5_a_clock_taken_takes_one_from_the_timer_and_another_comes_a_second_later()
+    public void A_clock_taken_takes_one_from_the_timer_and_another_comes_a_second_later()
     {
         Game();
         var clocks = Play.spawner.clocks;
@@ -117,7 +117,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J6_patrollers_turn_at_barra1_and_again_at_barra2()
+    public void Patrollers_turn_at_barra1_and_again_at_barra2()
     {
         Game();
         var (x, y) = (At(Play.patrolX).x, At(Play.patrolY).y);
@@ -139,7 +139,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J7_each_enemy_hit_adds_one_and_past_5_6_the_game_is_over()
+    public void Each_enemy_hit_adds_one_and_past_5_6_the_game_is_over()
     {
         Game();
         var enemies = new Component[] { Play.patrolX, Play.patrolY, Play.chaser };
@@ -158,7 +158,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J8_the_chaser_follows_within_its_radius_and_goes_back_outside_it()
+    public void The_chaser_follows_within_its_radius_and_goes_back_outside_it()
     {
         Game();
         Put(new Vector3(0, -5.5f, 0));
@@ -177,7 +177,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J9_a_portal_sends_the_player_to_another_and_none_moves_it_for_a_second()
+    public void A_portal_sends_the_player_to_another_and_none_moves_it_for_a_second()
     {
         Game();
         Put(new Vector3(6, 0, 0));
@@ -191,7 +191,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J10_the_menu_starts_the_game_returns_to_the_menu_and_quits()
+    public void The_menu_starts_the_game_returns_to_the_menu_and_quits()
     {
         Assert.Equal("scene 0 | playing: musicaMenu", Play.Start());
         var menuMusic = Source("musicaMenu");
