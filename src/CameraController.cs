@@ -3,7 +3,7 @@ using UnityEngine;
 public class CameraController : MonoBehaviour
 {    
 
-    //Bloco dare config
+    //Bloco de config
     public Transform PlayerPosition;
     public Vector3 Offset;
     public float Smoothspeed = 0.125f;
